@@ -353,7 +353,7 @@ public class BallMotion : MonoBehaviour {
 				mHeight = hit.point.y;
 				ballTransform.Translate( mx - ballTransform.position.x +1f,
 				
-					BanaScript.fheights[Mathf.CeilToInt((mx + 1f) / 30 * 510 / 2) , Mathf.CeilToInt(my / 30 * 510 / 2)] + 0.3f - ballTransform.position.y,  //-------- 새로 놓일때 높이
+					BanaScript.fheights[Mathf.CeilToInt((mx + 1f) / 30 * 500) , Mathf.CeilToInt(my / 30 * 500)] + 0.3f - ballTransform.position.y,  //-------- 새로 놓일때 높이
 					
 					my - ballTransform.position.z , Space.World);
 				Vector3 rgbdv = rigidbody.velocity;
