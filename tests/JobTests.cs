@@ -53,8 +53,8 @@ public class JobTests {
 		Assert.Contains(pixels, c => c.g > c.r && c.g > c.b); //grass
 		Assert.Contains(pixels, c => c.r > c.g && c.g > c.b); //sand
 		Assert.True(BanaScript.fheights.Cast<float>().Max() > 0.5f);
-		Color fairway = ball.tex.GetPixel(Mathf.RoundToInt(start.position.x / 30 * 1000), Mathf.RoundToInt(start.position.z / 30 * 1000));
-		Assert.InRange(fairway.g, 0.29f, 0.51f);
+		Color[] fairway = ball.tex.GetPixels(Mathf.RoundToInt(start.position.x / 30 * 1000) - 10, Mathf.RoundToInt(start.position.z / 30 * 1000) - 10, 20, 20);
+		Assert.InRange(fairway.Average(c => c.g), 0.35f, 0.45f); //brighter than the rest of the grass
 		Color[] goal = ball.tex.GetPixels(Mathf.RoundToInt(hole.position.x / 30 * 1000) - 5, Mathf.RoundToInt(hole.position.z / 30 * 1000) - 5, 10, 10);
 		Assert.Contains(goal, c => c.r == 1 && c.g == 1 && c.b == 1);
 		Assert.Contains(goal, c => c.r == 0 && c.g == 0 && c.b == 0);
@@ -87,7 +87,9 @@ public class JobTests {
 		Assert.Equal(0, BallMotion.ballMode);
 		Assert.Equal(2, BallMotion.LifeCount);
 		Assert.True(ball.isTouching);
-		Assert.True(ball.GetComponent<LineRenderer>().enabled); //the circle marker
+		LineRenderer circle = ball.GetComponent<LineRenderer>();
+		Assert.True(circle.enabled);
+		Assert.All(circle.positions, p => Assert.Equal(1.2f, Flat(p, Ball), 2));
 		Assert.Equal(0.1f, AboveGround(Ball), 2);
 	}
 

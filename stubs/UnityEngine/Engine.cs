@@ -4,6 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine {
 	public enum KeyCode { Space, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
