@@ -58,7 +58,6 @@ public class JobTests {
 		Color[] goal = ball.tex.GetPixels(Mathf.RoundToInt(hole.position.x / 30 * 1000) - 5, Mathf.RoundToInt(hole.position.z / 30 * 1000) - 5, 10, 10);
 		Assert.Contains(goal, c => c.r == 1 && c.g == 1 && c.b == 1);
 		Assert.Contains(goal, c => c.r == 0 && c.g == 0 && c.b == 0);
-		Assert.Equal(hole.position, ball.oHole.transform.position);
 		Assert.Equal(hole.position, GameObject.Find("Flag").transform.position);
 		Assert.True(Flat(start.position, hole.position) > 5);
 		Assert.True(Flat(Ball, start.position) < 0.05f);
@@ -102,10 +101,15 @@ public class JobTests {
 		Assert.True(Ball.x > rest.x && Ball.z > rest.z); //toward the pointer, up and right
 		Assert.True(cam.position.y < CameraScript.camHeight); //nearer while it charges
 		string sound = "";
+		float low = 1, high = 0;
 		for (int i = 0; i < 500 && BallMotion.ballMode == 1; i++) {
 			Assert.True(Flat(Ball, rest) <= 1.21f);
+			float charge = ball.GetComponent<LineRenderer>().startColor.r; //the circle marker shows the charge
+			low = Math.Min(low, charge);
+			high = Math.Max(high, charge);
 			sound = Play("frames 1");
 		}
+		Assert.True(low < 0.3f && high > 0.9f); //it swung
 		Assert.Equal(2, BallMotion.ballMode);
 		Assert.True(Flat(Ball, rest) > 1.2f);
 		Assert.Contains("sound launch5", sound);

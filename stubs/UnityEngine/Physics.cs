@@ -94,9 +94,8 @@ namespace UnityEngine {
 		internal void Step(float dt) {
 			Vector3 f = force + new Vector3(0, -9.81f * mass, 0);
 			float damping = drag;
-			bool rolls = touching && !freezeRotation;
-			if (rolls) {
-				// the ground turns the torque into a push, and the ball's turning takes part of each push and its angular drag
+			if (touching && !freezeRotation) {
+				// it rolls: the ground turns the torque into a push, turning the ball takes 2/7 of each push, and its angular drag slows it too
 				Vector3 along = f - normal * Vector3.Dot(f, normal);
 				f = f - along + (along + Vector3.Cross(torque, normal) * (1 / radius)) * (1 / 1.4f);
 				damping = (drag + 0.4f * angularDrag) / 1.4f;
