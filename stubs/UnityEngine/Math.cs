@@ -44,7 +44,7 @@ namespace UnityEngine {
 
 	public struct Quaternion {
 		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		// turns about z, then x, then y, as the engine does
 		public static Quaternion Euler(float x, float y, float z) {
 			return Turn(new Vector3(0, 1, 0), y) * Turn(new Vector3(1, 0, 0), x) * Turn(new Vector3(0, 0, 1), z);
