@@ -232,6 +232,7 @@ public class JobTests {
 	public void RightButtonPlacesTheBallOnTheGround() {
 		RaycastHit hit;
 		Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(500, 350, 0)), out hit, 100));
+		ball.rigidbody.velocity = new Vector3(3, 0, 0); //a rolling ball stops where it is placed
 		Play("mouse 500 350", "down 1", "frames 1", "up 1", "frames 60");
 		Assert.Equal(hit.point.x + 1, Ball.x, 1); //a unit to the right of the pointer, as BallMotion places it
 		Assert.Equal(hit.point.z, Ball.z, 1);

@@ -358,6 +358,7 @@ public class BallMotion : MonoBehaviour {
 					my - ballTransform.position.z , Space.World);
 				Vector3 rgbdv = rigidbody.velocity;
 				rgbdv.Set(0f, 0f, 0f);
+				rigidbody.velocity = rgbdv;
 				
 				mx = Mathf.RoundToInt(mx / 30 * texw);
 				my = Mathf.RoundToInt(my / 30 * texh);
