@@ -103,7 +103,7 @@ public class BanaScript : MonoBehaviour {
 		generateWorld();
 	}
 	
-	//vattenvÃ¥gor
+	//vattenvågor
 	MeshFilter filter = oWater.GetComponent<MeshFilter>();
 	Mesh mesh = filter.mesh;
 	Vector3[] vertices = mesh.vertices;
@@ -390,7 +390,7 @@ for (i=0; i<15; i++) {
 
 Vector2[] lastCoords = new Vector2[150];
 int iposnum = 0;
-// mka vÃ¤g vÃ¤g vÃ¤g vÃ¤g vÃ¤g vÃ¤g vÃ¤g
+// mka väg väg väg väg väg väg väg
 Rect r = new Rect(10, 10, 30, 30);
 mkLand(Mathf.RoundToInt(iteri2.x), Mathf.RoundToInt(iteri2.y), Mathf.RoundToInt(Random.value*5) + 5);
 iposnum += 1;
