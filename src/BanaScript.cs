@@ -133,12 +133,8 @@ float ht21 = 0;
 float ht22 = 0;
 for (int v=0; v<=49; v++) {
 
-	float v2 = v/50f;
-	int iy = Mathf.RoundToInt(v2*500);
 	for (int u=0; u<=49; u++) {
 		id = v * (51) + u;
-		float u2 = u/50f;
-		int ix = Mathf.RoundToInt(u2*500);
 		
 		ht11 = vertices[id].y;
 		ht12 = vertices[id +1].y;
@@ -147,16 +143,15 @@ for (int v=0; v<=49; v++) {
 		ht22 = vertices[id +52].y;
 		
 		float tmp1, tmp2, tmp3;
-		Color[] col = new Color[100];
 		for (int cy = 1; cy<=hz; cy++) {
 			tmp1 = ht22 * (cy/hz) + ht12 * ((hz-cy)/hz);
 			tmp2 = ht21 * (cy/hz) + ht11 * ((hz-cy)/hz);
 			for (int cx = 1; cx<=hz; cx++) {
 				tmp3 = tmp1 * (cx/hz) + tmp2 * ((hz-cx)/hz);
 				if (tmp3 < 0) {
-					fheights[Mathf.RoundToInt(u*10+cx), Mathf.RoundToInt(v*10+cy)] = 0;
+					fheights[Mathf.RoundToInt(u*hz+cx), Mathf.RoundToInt(v*hz+cy)] = 0;
 				} else {
-					fheights[Mathf.RoundToInt(u*10+cx), Mathf.RoundToInt(v*10+cy)] = tmp3;
+					fheights[Mathf.RoundToInt(u*hz+cx), Mathf.RoundToInt(v*hz+cy)] = tmp3;
 				}
 			}
 		}
@@ -655,10 +650,7 @@ tex.Apply();
 }
 void niceGrass(int gx, int gy, int gr) {
 int gw = gr*2;
-Color[] gtex = new Color[gw*gw];
-Color[] gcol = new Color[gw*gw];
-gtex = tex.GetPixels(gx-gr, gy-gr, gw, gw);
-gcol = gtex;
+Color[] gcol = tex.GetPixels(gx-gr, gy-gr, gw, gw);
 int ystart = 0;
 int yslut = gw;
 if (ystart < 0) {ystart = 0;}
@@ -678,10 +670,7 @@ tex.SetPixels(gx-gr, gy-gr, gw, gw, gcol);
 
 void drawGoal(int gx, int gy, int gr) {
 int gw = gr*2;
-Color[] gtex = new Color[gw*gw];
-Color[] gcol = new Color[gw*gw];
-gtex = tex.GetPixels(gx-gr, gy-gr, gw, gw);
-gcol = gtex;
+Color[] gcol = tex.GetPixels(gx-gr, gy-gr, gw, gw);
 int ystart = 0;
 int yslut = gw;
 if (ystart < 0) {ystart = 0;}
