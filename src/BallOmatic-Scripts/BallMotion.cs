@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 public class BallMotion : MonoBehaviour {
 
 	public float thisHeight;
@@ -128,7 +127,6 @@ public class BallMotion : MonoBehaviour {
 			cRadius = 1.2f; //--원형 반경 크기
 			i = 0;
 			angle = 0;
-			angle = 0;
 			for (i=0; i<lcircleCount; i++) {
 				angle += 0.3f;
 				cPosx = cRadius * Mathf.Cos(angle) + ballCenterX;
@@ -141,18 +139,18 @@ public class BallMotion : MonoBehaviour {
 			
 			bCircle = false;
 		}
-		if (UnityEngine.Input.touchCount > 0) {
+		if (Input.touchCount > 0) {
 			bTouch = true;
 		}
-		bool mouseDown_or_touchOneTime = ((bTouch && Input.touchCount > 0) || (!bTouch && Input.GetMouseButton(0)) ? true : false);
+		bool mouseDown_or_touchOneTime = (bTouch && Input.touchCount > 0) || (!bTouch && Input.GetMouseButton(0));
 		if (mouseDown_or_touchOneTime == false) {
 			waitRelease = false;
 		}
 		lastPos = pressPos;
 		pressPos = Input.mousePosition;
 		
-		if (UnityEngine.Input.touchCount > 0) {
-			pressPos = UnityEngine.Input.touches[ 0 ].position;
+		if (Input.touchCount > 0) {
+			pressPos = Input.touches[ 0 ].position;
 		}
 		//touchdetection
 		
@@ -370,7 +368,7 @@ public class BallMotion : MonoBehaviour {
 
 		if (mouseDown_or_touchOneTime ) {
 			//mouse position
-			rayFindMouse = Camera.main.ScreenPointToRay( (Vector3)pressPos );
+			rayFindMouse = Camera.main.ScreenPointToRay( pressPos );
 			if ( Physics.Raycast( rayFindMouse, out hit, 100f ) ) {
 				dx = ballTransform.position.x - hit.point.x;
 				dy = hit.point.z - ballTransform.position.z;
