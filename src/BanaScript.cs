@@ -481,7 +481,7 @@ if (50-iy < ifillrad) {ifillrad = 50-iy;}
 if (ix < ifillrad) {ifillrad = ix;}
 if (iy < ifillrad) {ifillrad = iy;}
 int poscount = mkCircle(ix, iy, ifillrad);
-Vector2 ishelp = new Vector2(ix, iy);
+Vector2 center = new Vector2(ix, iy);
 float avgheight = 0;
 int i;
 for (i=1; i<=poscount; i++) {
@@ -495,7 +495,7 @@ if (avgheight > 1.3f) {
 	avgheight = 1.3f;
 }
 for (i=1; i<=poscount; i++) {
-	float curdist = Vector2.Distance(ishelp, circleCoords[i]) / ifillrad;
+	float curdist = Vector2.Distance(center, circleCoords[i]) / ifillrad;
 	vertices[circleVertices[i]].y = Mathf.Lerp(avgheight, vertices[circleVertices[i]].y, curdist*curdist);
 }
 }
@@ -508,10 +508,10 @@ for (randcount=1; randcount<6; randcount++) {
 	int randx = ix+Mathf.CeilToInt((Random.value-0.5f)*5);
 	int randy = iy+Mathf.CeilToInt((Random.value-0.5f)*5);
 	int poscount = mkCircle(randx, randy, bunkerrad);
-	Vector2 ishelp = new Vector2(randx, randy);
+	Vector2 center = new Vector2(randx, randy);
 	int i;
 	for (i=1; i<=poscount; i++) {
-		float curdist = Vector2.Distance(ishelp, circleCoords[i]) / bunkerrad;
+		float curdist = Vector2.Distance(center, circleCoords[i]) / bunkerrad;
 		vertices[circleVertices[i]].y = Mathf.Lerp(0, vertices[circleVertices[i]].y, curdist);
 		if (vertices[circleVertices[i]].y > 1.5f) {
 			vertices[circleVertices[i]].y -= (vertices[circleVertices[i]].y-1.5f)*(0.8f*Random.value);
@@ -527,10 +527,10 @@ for (randcount=1; randcount<14; randcount++) {
 	int randx = ix+Mathf.CeilToInt((Random.value-0.5f)*5);
 	int randy = iy+Mathf.CeilToInt((Random.value-0.5f)*5);
 	int poscount = mkCircle(randx, randy, randr);
-	Vector2 ishelp = new Vector2(randx, randy);
+	Vector2 center = new Vector2(randx, randy);
 	int i;
 	for (i=1; i<=poscount; i++) {
-		float curdist = Mathf.Pow(Vector2.Distance(ishelp, circleCoords[i]) + 1, 2);
+		float curdist = Mathf.Pow(Vector2.Distance(center, circleCoords[i]) + 1, 2);
 		vertices[circleVertices[i]].y += (1.3f/curdist) * (Random.value / 2 + 0.5f);
 		if (vertices[circleVertices[i]].y > 1.5f) {
 			vertices[circleVertices[i]].y -= (vertices[circleVertices[i]].y-1.5f)*(0.8f*Random.value);
@@ -545,12 +545,12 @@ if (50-iy < ir) {ir = 50-iy;}
 if (ix < ir) {ir = ix;}
 if (iy < ir) {ir = iy;}
 int poscount = mkCircle(ix, iy, ir);
-Vector2 ishelp = new Vector2(ix, iy);
+Vector2 center = new Vector2(ix, iy);
 int i;
 for (i=1; i<=poscount; i++) {
-	float curdist = (ir - Vector2.Distance(ishelp, circleCoords[i])) / ir;
+	float curdist = (ir - Vector2.Distance(center, circleCoords[i])) / ir;
 	curdist *= 0.8f;
-	curdist = Vector2.Distance(ishelp, circleCoords[i]) / ir;
+	curdist = Vector2.Distance(center, circleCoords[i]) / ir;
 	vertices[circleVertices[i]].y += Mathf.Lerp(Mathf.Cos(curdist*1.57f)*0.5f, 0, curdist);
 	if (vertices[circleVertices[i]].y > 1) {
 		vertices[circleVertices[i]].y -= (vertices[circleVertices[i]].y-1)*0.1f;
@@ -564,9 +564,9 @@ int randx = ix+Mathf.RoundToInt(Mathf.Cos(randang)*ir*1.1f*((Random.value+1)/2))
 int randy = iy+Mathf.RoundToInt(Mathf.Sin(randang)*ir*1.1f*((Random.value+1)/2));
 int randr = Mathf.RoundToInt(.4f*ir*((Random.value+1)/2));
 poscount = mkCircle(randx, randy, randr);
-ishelp = new Vector2(randx, randy);
+center = new Vector2(randx, randy);
 for (i=1; i<=poscount; i++) {
-	float curdist = (Vector2.Distance(ishelp, circleCoords[i])) / randr;
+	float curdist = (Vector2.Distance(center, circleCoords[i])) / randr;
 	vertices[circleVertices[i]].y += Mathf.Lerp(Mathf.Cos(curdist*1.57f)*0.15f, 0, curdist);
 }
 

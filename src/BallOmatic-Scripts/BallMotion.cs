@@ -130,9 +130,9 @@ public class BallMotion : MonoBehaviour {
 			for (i=0; i<lcircleCount; i++) {
 				angle += 0.3f;
 				cPosx = cRadius * Mathf.Cos(angle) + ballCenterX;
-				cPosy = cRadius * Mathf.Sin(angle) + ballCenterZ;
-				cPosz = BanaScript.fheights[Mathf.CeilToInt(cPosx * 500 / 30) , Mathf.CeilToInt( cPosy * 500 / 30)] + 0.2f; //-------- 원형 표시 높이
-				posVect = new Vector3( cPosx, cPosz, cPosy);
+				cPosz = cRadius * Mathf.Sin(angle) + ballCenterZ;
+				cPosy = BanaScript.fheights[Mathf.CeilToInt(cPosx * 500 / 30) , Mathf.CeilToInt( cPosz * 500 / 30)] + 0.2f; //-------- 원형 표시 높이
+				posVect = new Vector3( cPosx, cPosy, cPosz);
 				lcircle.SetPosition(i , posVect);
 			}
 			lcircle.enabled = true;
