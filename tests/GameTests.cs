@@ -6,13 +6,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)] //the scripts keep static state
 
-// Each job of the game, through the scene that example/ builds and the commands that it reads.
+// What the game does, through the scene that example/ builds and the commands that it reads.
 // The top view keeps the resting ball at the middle of the 800 by 600 screen.
-public class JobTests {
+public class GameTests {
 	BallMotion ball;
 	Transform cam, start, hole;
 
-	public JobTests() {
+	public GameTests() {
 		UnityEngine.Random.InitState(7);
 		ball = Game.Build();
 		cam = ball.oCam.transform;
